@@ -50,6 +50,9 @@ public static class KeyBindingManager
 	
 }
 
+/// <summary>
+/// Members get implicit values 0 to 10 in this order; reordering renumbers them.
+/// </summary>
 public enum KeyAction
 {
 	foward,

@@ -32,8 +32,9 @@ public static class Program
             switch (words[0])
             {
                 case "key":
-                    Input.Press(Key(arguments[0]));
-                    Input.Release(Key(arguments[0]));
+                    var key = Key(arguments[0]);
+                    Input.Press(key);
+                    Input.Release(key);
                     Engine.Frame();
                     break;
                 case "hold":

@@ -64,8 +64,8 @@ public static class Scenes
         movement.controller = player.AddComponent<CharacterController>();
         movement.footsteps = player.AddComponent<FootstepsSystem>();
         movement.stamina = 600;
-        movement.StaminaDrainRate = 1;
-        movement.staminaregainrate = 0.5f;
+        movement.StaminaDrainRate = 60;
+        movement.staminaregainrate = 30;
         var status = player.AddComponent<Player_Status>();
         status.player_Movement = movement;
 

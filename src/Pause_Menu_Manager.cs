@@ -577,7 +577,9 @@ public class Pause_Menu_Manager : MonoBehaviour
         {
             ExitCustomKeyBindingsScreen();
         }
-        else if (Input.GetKeyDown(KeyCode.Escape) == true && Pause_Menu.activeInHierarchy == false)
+        // A game that is already paused (the save message or the quit prompt open) is not paused
+        // again over it.
+        else if (Input.GetKeyDown(KeyCode.Escape) == true && Pause_Menu.activeInHierarchy == false && Player.GetComponent<Player_Movement>().enabled == true)
         {
             Pause();
         }
@@ -586,12 +588,13 @@ public class Pause_Menu_Manager : MonoBehaviour
             Resume();
         }
 
-        // Checks for if KeyBindingsManager's "Inventory" button is pressed
-        if (KeyBindingManager.GetKeyDown(KeyAction.inventory) == true && Player_Inventory.activeInHierarchy == false)
+        // Checks for if KeyBindingsManager's "Inventory" button is pressed, while the game is not
+        // paused, so the inventory never frees or locks the cursor under the pause menu
+        if (KeyBindingManager.GetKeyDown(KeyAction.inventory) == true && Player_Inventory.activeInHierarchy == false && Player.GetComponent<Player_Movement>().enabled == true)
         {
             DisplayInventory();
         }
-        else if (KeyBindingManager.GetKeyDown(KeyAction.inventory) == true && Player_Inventory.activeInHierarchy == true)
+        else if (KeyBindingManager.GetKeyDown(KeyAction.inventory) == true && Player_Inventory.activeInHierarchy == true && Player.GetComponent<Player_Movement>().enabled == true)
         {
             ExitInventory();
         }

@@ -69,7 +69,7 @@ public class Player_Movement : MonoBehaviour
             iswalking = false;
             isidle = false;
         }
-        else if (isrunning == false && ismoving == true)
+        else if (ismoving == true)
         {
             footsteps.footstepsInterval = 0.8f;
             footsteps.PlayFootSteps();
@@ -106,21 +106,25 @@ public class Player_Movement : MonoBehaviour
         velocity.y += gravity * Time.deltaTime;
 
         controller.Move(velocity * Time.deltaTime);
+        // Standing on the ground stops the fall, so a step off a ledge falls from rest.
+        if (controller.isGrounded && velocity.y < 0)
+        {
+            velocity.y = 0;
+        }
 
         //Stamina
 
         if (isrunning == true)
         {
-            // Changed once per frame with no Time.deltaTime, so at 60 fps a drain rate of 1
-            // removes 60 stamina per second.
-            stamina -= StaminaDrainRate;
+            // Scaled by Time.deltaTime, so the rates are per second at any frame rate.
+            stamina -= StaminaDrainRate * Time.deltaTime;
         }
         else if (isrunning == false)
         {
             // Regain stops at 600, so stamina can end above 600 by at most one regain step.
             if (stamina < 600)
             {
-                stamina += staminaregainrate;
+                stamina += staminaregainrate * Time.deltaTime;
             }
         }
         // Running locks at 0 and unlocks only at 300. Between the two, canrun keeps its last
@@ -128,9 +132,12 @@ public class Player_Movement : MonoBehaviour
         if (stamina <= 0)
         {
             canrun = false;
-            // Started on every frame that stamina is at or below zero. Each start calls Play again
-            // on Panting.
-            StartCoroutine(Breathing());
+            // Started once, on the frame that running spends the last stamina, so the panting
+            // plays through.
+            if (isrunning == true)
+            {
+                StartCoroutine(Breathing());
+            }
         }
         else if (stamina >= 300)
         {

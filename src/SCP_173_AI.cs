@@ -40,6 +40,8 @@ public class SCP_173_AI : MonoBehaviour
     public void OnBecameVisible()
     {
         is173watched = true;
+        // Stops the walk, so the statue never moves while watched.
+        navMeshAgent.ResetPath();
 
         // Integer range 0–7, so each of the eight clips has a 1 in 8 chance.
         rand = UnityEngine.Random.Range(0, 8);

@@ -214,6 +214,11 @@ public class JobTests
         Assert.Equal(-0.8 * 1.9, player.position.z, 0.01);
         Assert.Equal(4, Count(Do("wait 0.1", "hold LeftShift+S 1.9"), @"\[sound\] Footstep"));
         Assert.Equal(-1.8 * 1.9, player.position.z, 0.02);
+
+        // Stepping off a ledge after standing falls from rest.
+        player.position = new Vector3(0, 1, 0);
+        Do("wait 0.1");
+        Assert.InRange(player.position.y, 0.9f, 1);
     }
 
     [Fact]
@@ -270,8 +275,9 @@ public class JobTests
         Assert.False(player.GetComponent<Player_Movement>().enabled || Get<Mouse_Controller>("Main_Camera").enabled || Get<Animator>("Main_Camera").enabled);
         Assert.Equal((CursorLockMode.None, true), (Cursor.lockState, Cursor.visible));
         var stood = player.transform.position;
-        Do("hold S 1");
+        Do("key Tab", "hold S 1");
         Assert.Equal(stood, player.transform.position);
+        Assert.False(Shown("Player_Inventory"));
 
         Do("Pause_Menu_Manager.Displayoptions", "Pause_Menu_Manager.DisplayAdvOptions", "Pause_Menu_Manager.DisplayCredits", "key Escape");
         Assert.True(Shown("Adv_Options_Menu") && !Shown("Credits_Screen"));
@@ -283,7 +289,7 @@ public class JobTests
         Assert.True(Shown("Pause_Menu") && !Shown("Options_Menu"));
         Do("Pause_Menu_Manager.DisplayLoadGame", "key Escape");
         Assert.True(Shown("Pause_Menu") && !Shown("Load_Game"));
-        Do("Pause_Menu_Manager.DisplaySavegameMsg");
+        Do("Pause_Menu_Manager.DisplaySavegameMsg", "key Escape");
         Assert.True(Shown("Save_Game") && !Shown("Pause_Menu"));
         Do("Pause_Menu_Manager.ExitSavegameMsg");
         Assert.True(Shown("Pause_Menu") && !Shown("Save_Game"));
@@ -297,8 +303,8 @@ public class JobTests
         Assert.True(player.GetComponent<Player_Movement>().enabled && Get<Mouse_Controller>("Main_Camera").enabled && Get<Animator>("Main_Camera").enabled);
         Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
 
-        Do("key Escape", "Pause_Menu_Manager.ExitToTitleScreen");
-        Assert.True(Shown("Quit_To_Title_Msg") && !Shown("Pause_Menu"));
+        Do("key Tab", "key Escape", "key Tab", "Pause_Menu_Manager.ExitToTitleScreen", "key Escape");
+        Assert.True(Shown("Quit_To_Title_Msg") && !Shown("Pause_Menu") && !Get<Mouse_Controller>("Main_Camera").enabled);
         Do("Pause_Menu_Manager.DoNotExitToTitleScreen");
         Assert.True(Shown("Pause_Menu") && !Shown("Quit_To_Title_Msg"));
         Do("Pause_Menu_Manager.ExitToTitleScreen", "Pause_Menu_Manager.ActuallyExitToTitleScreen");
@@ -353,6 +359,10 @@ public class JobTests
         Assert.Equal(stood, Get<NavMeshAgent>("SCP173").destination);
         Do("wait 0.2");
         Assert.True(statue.position.z < 4.5f);
+        Do("mouse 180 0");
+        var seen = statue.position;
+        Do("wait 0.2");
+        Assert.Equal(seen, statue.position);
     }
 
     [Fact]

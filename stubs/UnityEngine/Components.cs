@@ -62,12 +62,15 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        public bool isGrounded { get; private set; }
+
         // The floor is at y = 0.
         public void Move(Vector3 motion)
         {
             var position = transform.position + motion;
             position.y = Math.Max(position.y, 0);
             transform.position = position;
+            isGrounded = position.y <= 0;
         }
     }
 }
@@ -99,6 +102,8 @@ namespace UnityEngine.AI
             hasPath = true;
             return true;
         }
+
+        public void ResetPath() => hasPath = false;
 
         internal void Step()
         {

@@ -392,8 +392,7 @@ public class Pause_Menu_Manager : MonoBehaviour
         // The dropdown index is passed straight in as the quality level, so its options must
         // follow the order of the project quality levels.
         QualitySettings.SetQualityLevel(qualityindex);
-        int Graphics_Quality_Int = qualityindex;
-        PlayerPrefs.SetInt("Graphics_Quality", Graphics_Quality_Int); // save preference
+        PlayerPrefs.SetInt("Graphics_Quality", qualityindex); // save preference
     }
 
     // Enable/Disables Post Processing based on Value
@@ -442,8 +441,7 @@ public class Pause_Menu_Manager : MonoBehaviour
         {
             QualitySettings.vSyncCount = 2;
         }
-        int Vsync_int = vsyncindex;
-        PlayerPrefs.SetInt("Vsync", Vsync_int); // save vsync preference
+        PlayerPrefs.SetInt("Vsync", vsyncindex); // save vsync preference
     }
 
     // Volume Slider Settings Function

@@ -303,8 +303,7 @@ public class Title_Menu_Manager : MonoBehaviour
     {
        QualitySettings.SetQualityLevel(qualityindex);
 
-       int QualityLevel = qualityindex;
-       PlayerPrefs.SetInt("Graphics_Quality", QualityLevel);
+       PlayerPrefs.SetInt("Graphics_Quality", qualityindex);
     }
     public void Post_Processing_Toggle_Set(bool postprocessingenabled)
     {
@@ -350,8 +349,7 @@ public class Title_Menu_Manager : MonoBehaviour
             QualitySettings.vSyncCount = 2;
         }
 
-        int vsync = vsyncindex;
-        PlayerPrefs.SetInt("Vsync",vsync);
+        PlayerPrefs.SetInt("Vsync",vsyncindex);
     }
 
     //Audio

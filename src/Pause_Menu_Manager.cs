@@ -80,7 +80,7 @@ public class Pause_Menu_Manager : MonoBehaviour
 
         List<string> options = new List<string>();
 
-        int currentResolutionindex = 0;
+        int currentResolutionIndex = 0;
         for (int i = 0; i < resolutions.Length; i++)
         {
             string option = resolutions[i].width.ToString() + " x " + resolutions[i].height.ToString();
@@ -90,12 +90,12 @@ public class Pause_Menu_Manager : MonoBehaviour
             // changing the real resolution.
             if (resolutions[i].width == Screen.width && resolutions[i].height == Screen.height)
             {
-                currentResolutionindex = i;
+                currentResolutionIndex = i;
             }
         }
 
         Resolution_Dropdown.AddOptions(options);
-        Resolution_Dropdown.value = currentResolutionindex;
+        Resolution_Dropdown.value = currentResolutionIndex;
         Resolution_Dropdown.RefreshShownValue();
     }
     /// Loads All Player preferences

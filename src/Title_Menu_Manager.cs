@@ -55,7 +55,7 @@ public class Title_Menu_Manager : MonoBehaviour
 
         List<string> options = new List<string>();
 
-        int currentresoltuionindex = 0;
+        int currentResolutionIndex = 0;
 
         for (int i = 0; i < resolutions.Length; i++)
         {
@@ -66,13 +66,13 @@ public class Title_Menu_Manager : MonoBehaviour
             // If nothing matches, index 0 is selected.
             if (resolutions[i].width == Screen.width && resolutions[i].height == Screen.height)
             {
-                currentresoltuionindex = i;
+                currentResolutionIndex = i;
             }
         }
         Resolution_Dropdown.AddOptions(options);
         // Dropdown entries line up one-to-one with resolutions, and SetResolution relies on that
         // order.
-        Resolution_Dropdown.value = currentresoltuionindex;
+        Resolution_Dropdown.value = currentResolutionIndex;
         Resolution_Dropdown.RefreshShownValue();
     }
     private void Player_Prefs_Load()
